@@ -29,6 +29,7 @@ public static class GameEnums
         Signal,
         Fire,
         Fall,
-        Rama
+        Rama,
+        Agua
     }
 }
