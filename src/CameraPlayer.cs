@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Follows the player on x and z only, and y keeps its scene value. player is hidden in the
-/// inspector, so it must be assigned from elsewhere.
+/// inspector, so Start finds the scene's Player object.
 /// </summary>
 public class CameraPlayer : MonoBehaviour
 {
@@ -26,6 +26,12 @@ public class CameraPlayer : MonoBehaviour
     public float offsetZ = 4f;
     [Range(0.0f,25)]
     public float offsetX = 23f;
+
+    private void Start()
+    {
+        player = GameObject.Find("Player");
+    }
+
     private void FixedUpdate()
     {
         // EnterFondo sets CamaraFija while the player is inside its zone, and the camera then
