@@ -97,7 +97,7 @@ namespace UnityEngine
         AudioClip current;
         double end;
 
-        public bool isPlaying => current && Host.now < end - 1e-6;
+        public bool isPlaying => current && !Host.Due(end);
 
         /// <summary>What plays now, for the host to show.</summary>
         public AudioClip playing => isPlaying ? current : null;

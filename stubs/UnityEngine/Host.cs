@@ -81,12 +81,15 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
             {
                 if (r.owner.destroyed) routines.Remove(r);
-                else if (r.frame < frame && now >= r.wake - 1e-6) Step(r);
+                else if (r.frame < frame && Due(r.wake)) Step(r);
             }
             foreach (var d in destroys.ToList())
-                if (now >= d.at - 1e-6) { destroys.Remove(d); Kill(d.obj); }
+                if (Due(d.at)) { destroys.Remove(d); Kill(d.obj); }
             if (SceneManager.pending != null) SceneManager.Load();
         }
+
+        /// <summary>Whether the game time at has come, give or take the rounding of 0.02 s steps.</summary>
+        internal static bool Due(double at) => now >= at - 1e-6;
 
         static List<MonoBehaviour> Scripts() =>
             GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
