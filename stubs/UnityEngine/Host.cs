@@ -137,8 +137,8 @@ namespace UnityEngine
 
         static void Physics()
         {
-            var bodies = GameObject.all.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => !(b is null));
-            foreach (var body in bodies.ToList())
+            var active = GameObject.all.Where(g => g.activeInHierarchy).ToList();
+            foreach (var body in active.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => !(b is null)))
             {
                 var at = body.target ?? body.transform.position;
                 body.target = null;
@@ -146,7 +146,7 @@ namespace UnityEngine
                 body.transform.position = new Vector3(at.x + body.velocity.x * deltaTime, at.y + body.velocity.y * deltaTime, body.transform.position.z);
             }
 
-            var boxes = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider2D>()).ToList();
+            var boxes = active.SelectMany(g => g.components.OfType<BoxCollider2D>()).ToList();
             var touching = new HashSet<(BoxCollider2D, BoxCollider2D)>(
                 from trigger in boxes where trigger.isTrigger
                 from other in boxes where other.gameObject != trigger.gameObject && other.GetComponent<Rigidbody2D>() && Overlap(trigger, other)
