@@ -37,18 +37,20 @@ public class GameManager : MonoBehaviour
        
         player = GameObject.Find("Player");
        
-        StartCoroutine(ShowLoadingUI());
+        // A duplicate from a reloaded scene is destroyed at the end of this frame, so the kept
+        // instance shows the loading screen and places the player.
+        instance.StartCoroutine(instance.ShowLoadingUI());
        
     }
     
     void Update()
     {
         // Start or Escape goes to the menu. Back or K reloads the current scene.
-        if (Input.GetButton("Start") || Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetButtonDown("Start") || Input.GetKeyDown(KeyCode.Escape))
         {
             SceneManager.LoadScene("MainMenu");
         }
-        else if (Input.GetButton("Back") || Input.GetKeyDown(KeyCode.K))
+        else if (Input.GetButtonDown("Back") || Input.GetKeyDown(KeyCode.K))
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }

@@ -34,11 +34,11 @@ public class SoundManager : MonoBehaviour
         }
         DontDestroyOnLoad(gameObject);
 
-        // Boss music is chosen only when this instance starts in BossLevel.
+        // Boss music is chosen when a SoundManager starts in BossLevel; a duplicate switches the kept one.
         if (SceneManager.GetActiveScene().name == "BossLevel") 
         {
-            musicBackground.clip = clipBoss;
-            musicBackground.Play();
+            instance.musicBackground.clip = clipBoss;
+            instance.musicBackground.Play();
         }
     }
 
@@ -112,8 +112,8 @@ public class SoundManager : MonoBehaviour
                     break;
             }
 
-            // Waits the clip length plus 4 s, so a 2 s cue gives a 6 s window.
-            yield return new WaitForSeconds(motivoSong.clip.length + 4);
+            // Waits the clip length plus 4 s, so a 2 s cue gives a 6 s window and Stop, with no clip, 4 s.
+            yield return new WaitForSeconds((motivoSong.clip ? motivoSong.clip.length : 0) + 4);
 
             if (SceneManager.GetActiveScene().name == "BossLevel")
             {

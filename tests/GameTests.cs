@@ -179,6 +179,12 @@ public class GameTests
         Assert.Equal("Level1", ActiveScene);
         Assert.True(player == null);
         Assert.True(GameObject.Find("Player"));
+        Host.Frame();
+        Assert.True(GameManager.instance.UILoading.activeSelf);
+        Host.Press("RightArrow", 1, 1);
+        Host.Run(2.1f);
+        Assert.False(GameManager.instance.UILoading.activeSelf);
+        Assert.Equal(GameObject.Find("SpawnPosition").transform.position, GameObject.Find("Player").transform.position);
 
         GameManager.instance.LoadLevelBoss();
         Host.Frame();
@@ -243,6 +249,19 @@ public class GameTests
         Assert.Equal(2, player.lifePlayer);
         Assert.Equal(GameObject.Find("SpawnPosition").transform.position, player.transform.position);
         Assert.Equal(5, dragon.DragonLife);
+    }
+
+    [Fact]
+    public void AStopCueHasNoClipButItsWindowStillEndsWithTheLifeCheck()
+    {
+        Host.Open("BossLevel");
+        Host.Frame();
+        Find<DragonAI>("Dragon").currentMovement = GameEnums.DragonMovements.Fuego;
+        SoundManager.instance.motivoSong.Stop();
+        SoundManager.instance.StartCoroutine(SoundManager.instance.PlayMotiveSong(GameEnums.Actions.Stop));
+
+        Host.Run(4.1f);
+        Assert.Equal(2, Find<MovePlayer>("Player").lifePlayer);
     }
 
     [Fact]
