@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKey(KeyCode key) => Host.held.ContainsKey(key.ToString());
-        public static bool GetKeyDown(KeyCode key) => Host.held.TryGetValue(key.ToString(), out var h) && h.since == Host.frame;
+        public static bool GetKeyDown(KeyCode key) => GetButtonDown(key.ToString());
         public static bool GetButton(string buttonName) => Host.held.ContainsKey(buttonName);
         public static bool GetButtonDown(string buttonName) => Host.held.TryGetValue(buttonName, out var h) && h.since == Host.frame;
         public static float GetAxis(string axisName) => Host.held.TryGetValue(axisName, out var h) ? h.value : 0;
