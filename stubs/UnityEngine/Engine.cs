@@ -91,15 +91,3 @@ namespace UnityEngine.SceneManagement
         }
     }
 }
-
-namespace UnityEngine.Events
-{
-    public delegate void UnityAction();
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-    public interface ISocialPlatform
-    {
-    }
-}
