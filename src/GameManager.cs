@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
             Debug.Log("boss level start animation");
             GameObject.FindGameObjectWithTag("Player").GetComponent<MovePlayer>().canMove = false;
             GameObject.FindGameObjectWithTag("Player").GetComponent<MovePlayer>().canMakeDecisions = false;
-            GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>().velocity = new Vector2(0,0);
+            GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetBool("Moving", false);
            
             yield return
@@ -89,7 +89,7 @@ public class GameManager : MonoBehaviour
             
             GameObject.FindGameObjectWithTag("Player").GetComponent<MovePlayer>().canMove = false;
             GameObject.FindGameObjectWithTag("Player").GetComponent<MovePlayer>().canMakeDecisions = false;
-            GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>().velocity = new Vector2(0,0);
+            GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             GameObject.FindGameObjectWithTag("Player").GetComponent<Animator>().SetBool("Moving", false);
             
             GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ManejoPostPro>().DisableFog();

@@ -114,9 +114,8 @@ public class MovePlayer : MonoBehaviour
         
         Debug.Log("Jump 3");
         yield return new WaitForSeconds(0.5f);
-        // Zero times speed is still zero, so the player is fully stopped before movement is
-        // re-enabled.
-        _rigidbody2d.velocity = new Vector2(0, 0) * speed;
+        // The player is fully stopped before movement is re-enabled.
+        _rigidbody2d.velocity = Vector2.zero;
         _rigidbody2d.gravityScale = 0;
         canMove = true;
         Debug.Log("Jump 4");
