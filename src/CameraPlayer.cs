@@ -38,7 +38,6 @@ public class CameraPlayer : MonoBehaviour
         // holds still.
         if(!CamaraFija){
             // Each step closes that fraction of the gap, so speed 2 at 0.02 s moves 4% closer.
-            float moveY = ( speedY ) * Time.deltaTime;
             float moveZ = ( speedZ ) * Time.deltaTime;
             float moveX = ( speedX ) * Time.deltaTime;
             

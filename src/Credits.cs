@@ -49,7 +49,7 @@ public class Credits : MonoBehaviour
 
         audioEffect.Play();
         // Restores the start position so reopening the credits scrolls from the top again.
-        text.rectTransform.anchoredPosition = new Vector2(initialPosition.x, initialPosition.y);
+        text.rectTransform.anchoredPosition = initialPosition;
         gameObject.SetActive(false);
     }
 

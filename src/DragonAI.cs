@@ -48,9 +48,7 @@ public class DragonAI : MonoBehaviour
         isDoingAction = true;
         // The integer overload excludes the maximum, giving 0 to 3. The cast assumes
         // DragonMovements defines those four values.
-        var number = Random.Range(0, 4);
-        
-        currentMovement = (GameEnums.DragonMovements)number;
+        currentMovement = (GameEnums.DragonMovements)Random.Range(0, 4);
         // Each move is paired with its answer: Fuego needs Defense, Garra needs Crouch, Colazo
         // needs Jump and Espera needs Attack.
         switch (currentMovement)
